@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ProfileButton : UIButton
+{
+    [SerializeField]
+    private string profileId;
+
+    // Saves the current profile save id
+    public void SetCurrentProfileId()
+    {
+        // Sets the path that later saves use; the click handler in Start only opens the difficulty
+        // panel, so this has to be wired separately.
+        GameManager.MyInstance.SetCurrentSavePath(profileId);
+    }
+
+    private void Start()
+    {
+        buttonComp = GetComponent<Button>();
+        buttonComp.onClick.AddListener(() => { MenuManager.MyInstance.ShowDifficultyPanel();});
+    }
+}
