@@ -17,10 +17,9 @@ public class GameManager : MonoBehaviour
     }
     public string currentSavePath;
     /// <summary>
-    /// Starts true, which skips the press-any-key intro; the intro only shows if something sets
-    /// this to false first.
+    /// Set once the menu has been reached, so coming back skips the press-any-key intro.
     /// </summary>
-    public bool menuStarted = true;
+    public bool menuStarted = false;
 
     public void SetCurrentSavePath(string id)
     {

@@ -9,14 +9,13 @@ public class ProfileButton : UIButton
     // Saves the current profile save id
     public void SetCurrentProfileId()
     {
-        // Sets the path that later saves use; the click handler in Start only opens the difficulty
-        // panel, so this has to be wired separately.
+        // Sets the path that later saves use
         GameManager.MyInstance.SetCurrentSavePath(profileId);
     }
 
     private void Start()
     {
         buttonComp = GetComponent<Button>();
-        buttonComp.onClick.AddListener(() => { MenuManager.MyInstance.ShowDifficultyPanel();});
+        buttonComp.onClick.AddListener(() => { SetCurrentProfileId(); MenuManager.MyInstance.ShowDifficultyPanel();});
     }
 }

@@ -1,9 +1,16 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 public class SettingsButton : UIButton
 {
     /// <summary>
-    /// The panel this button opens; it has no behaviour here.
+    /// The panel this button opens.
     /// </summary>
     public Fadeable component;
+
+    private void Start()
+    {
+        buttonComp = GetComponent<Button>();
+        buttonComp.onClick.AddListener(() => { component.Fade(null, null);});
+    }
 }
