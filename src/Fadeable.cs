@@ -21,6 +21,9 @@ public class Fadeable : MonoBehaviour
     /// </summary>
     private bool fadingIn;
     private bool fadingOut;
+    // The show and the hide that Fade started last, so each can stop the other
+    private IEnumerator showing;
+    private IEnumerator hiding;
 
     /// <summary>
     /// Exact float comparison; true only once a fade has finished and snapped alpha to exactly 1 or
@@ -48,12 +51,12 @@ public class Fadeable : MonoBehaviour
         if (canvasGroup.alpha != 0)
         {
             // Hide it gradually
-            StartCoroutine(Hide(onStart, onComplete));
+            StartCoroutine(hiding = Hide(onStart, onComplete));
             return;
         }
         // Else
         // Show it gradually
-        StartCoroutine(Show(onStart, onComplete));
+        StartCoroutine(showing = Show(onStart, onComplete));
     }
     /// <summary>
     /// onStart runs even when a hide is already in progress and the rest of the body is skipped, so
@@ -70,7 +73,7 @@ public class Fadeable : MonoBehaviour
             fadingIn = false;
 
             // We stop the Show Coroutine to avoid overlapping
-            StopCoroutine(Show(onStart, onComplete));
+            StopCoroutine(showing);
 
             // Fading starts from the current alpha, so interrupting a show mid-way hides from that
             // partial value.
@@ -116,7 +119,7 @@ public class Fadeable : MonoBehaviour
             fadingIn = true;
 
             // We stop the Hide Coroutine to avoid overlapping
-            StopCoroutine(Hide(onStart, onComplete));
+            StopCoroutine(hiding);
 
             float startAlpha = canvasGroup.alpha;
             float progress = 0;

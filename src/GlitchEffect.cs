@@ -14,6 +14,8 @@ public class GlitchEffect : MonoBehaviour
 
         float durationCount = duration;
         int glitchesCount = 0;
+        // The last forward move, which the next glitch takes back
+        Vector2 offset = new Vector2();
 
         while (durationCount > 0)
         {
@@ -24,12 +26,13 @@ public class GlitchEffect : MonoBehaviour
                 if (glitchesCount % 2 == 0) // 0 2 4...
                 {
                     // Instant move
-                    MoveInstantly(GetPosition() + new Vector2(Random.Range(0, maxOffset.x), Random.Range(0, maxOffset.y)));
+                    offset = new Vector2(Random.Range(0, maxOffset.x), Random.Range(0, maxOffset.y));
+                    MoveInstantly(GetPosition() + offset);
                 }
                 else // 1 3 5...
                 {
-                    // Instant move
-                    MoveInstantly(GetPosition() - new Vector2(Random.Range(0, maxOffset.x), Random.Range(0, maxOffset.y)));
+                    // Instant move back
+                    MoveInstantly(GetPosition() - offset);
                 }
                 // Plays the sound on every glitch, so a high intensity plays it once per frame.
                 SFXManager.MyInstance.PlaySound("glitch");
@@ -38,6 +41,9 @@ public class GlitchEffect : MonoBehaviour
             durationCount -= Time.deltaTime;
             yield return null;
         }
+        // An odd count ends on a forward glitch, which is taken back too
+        if (glitchesCount % 2 == 1)
+            MoveInstantly(GetPosition() - offset);
 
         onComplete?.Invoke();
     }

@@ -24,8 +24,7 @@ public static class SaveSystem
     }
 
     /// <summary>
-    /// FileMode.Create overwrites an existing file. If Serialize throws, the stream is left open
-    /// and the file may be partial.
+    /// FileMode.Create overwrites an existing file. If Serialize throws, the file may be partial.
     /// </summary>
     public static void SaveSettings()
     {
@@ -34,7 +33,7 @@ public static class SaveSystem
         // We create the path where we're going to save the file on our pc
         string path = Application.persistentDataPath + "/settings.mau";
         // We create a filestream to read and write on that path
-        FileStream stream = new FileStream(path, FileMode.Create);
+        using FileStream stream = new FileStream(path, FileMode.Create);
 
         // We create our data
         SettingsData data = new SettingsData();
@@ -56,7 +55,7 @@ public static class SaveSystem
             // Deserialize.
             formatter.Binder = new SettingsDataBinder();
             // We create a filestream to read and write on that path
-            FileStream stream = new FileStream(path, FileMode.Open);
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             // We deserialize it and convert it to a game data object
             SettingsData data = formatter.Deserialize(stream) as SettingsData;

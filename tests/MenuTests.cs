@@ -104,6 +104,7 @@ public class MenuTests
     public void ChoosingADifficultyFreezesTheMenuThenPlaysTheVideoAndLoadsTheIntro()
     {
         AtDifficulties("Profile1");
+        Vector3 panel = Find<Transform>("DifficultyPanel").localPosition, tooltip = Find<Transform>("Tooltip").localPosition;
         Do("click Normal");
         Assert.Contains("[sound] Effects: tick", output.ToString());
         Assert.False(Find<ParticleSystem>("FireLeft").isPlaying || Find<ParticleSystem>("FireRight").isPlaying);
@@ -112,6 +113,7 @@ public class MenuTests
 
         Do("wait 2");
         Assert.True(Find<VideoPlayer>("Managers").isPlaying);
+        Assert.Equal((panel, tooltip), (Find<Transform>("DifficultyPanel").localPosition, Find<Transform>("Tooltip").localPosition));
         Assert.False(Named("ScreenCover").activeSelf);
         Do("wait 2.7");
         Assert.True(Named("ScreenCover").activeSelf);
@@ -158,6 +160,12 @@ public class MenuTests
     {
         Run("Settings", "click Credits", "wait 1");
         Assert.Equal((1f, 0f), (Alpha("CreditsPanel"), Alpha("ControlsPanel")));
+
+        // Clicked again while still opening, it closes, and the stopped opening no longer lets it catch clicks
+        Do("click Credits", "wait 1", "click Credits", "wait 0.2", "click Credits", "wait 0.35");
+        Assert.False(Find<CanvasGroup>("CreditsPanel").blocksRaycasts);
+        Do("wait 0.5");
+        Assert.Equal(0f, Alpha("CreditsPanel"));
     }
 
     [Fact]
