@@ -29,8 +29,8 @@ public class GameTools : MonoBehaviour
         Vector2 actualScreen, scaleFactor;
         actualScreen.x = Screen.width;
         actualScreen.y = Screen.height;
-        scaleFactor.x = (((float)1920 * (float)4) / actualScreen.x);
-        scaleFactor.y = (((float)1080 * (float)4) / actualScreen.y);
+        scaleFactor.x = 1920 * 4 / actualScreen.x;
+        scaleFactor.y = 1080 * 4 / actualScreen.y;
         return scaleFactor;
     }
     public GameObject InstantiateObject(GameObject obj, Transform parent)

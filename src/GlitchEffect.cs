@@ -20,7 +20,7 @@ public class GlitchEffect : MonoBehaviour
         while (durationCount > 0)
         {
             // If the system is within a x% chance to effect movement
-            if ((float)Random.Range(0, 10000) < 10000 * intensity)
+            if (Random.Range(0, 10000) < 10000 * intensity)
             {
                 // Even glitches move forward and odd glitches go backward
                 if (glitchesCount % 2 == 0) // 0 2 4...
