@@ -143,10 +143,9 @@ public class MenuManager : MonoBehaviour
         }
     }
 
-    // speed == time
-    private void MoveLogo(float speed)
+    private void MoveLogo(float seconds)
     {
-        logo.GetComponent<Moveable>().SmoothMovement(targetLogoPos, speed, () => 
+        logo.GetComponent<Moveable>().SmoothMovement(targetLogoPos, seconds, () => 
         {
             SFXManager.MyInstance.PlaySound("glitch");
             // The sound and the shrink start with the movement, and the buttons fade in only after
