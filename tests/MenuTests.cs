@@ -45,7 +45,7 @@ public class MenuTests
     private static float Alpha(string name) => Find<CanvasGroup>(name).alpha;
     private static string Scene => SceneManager.GetActiveScene().name;
 
-    // The jobs
+    // What the menu does
 
     [Fact]
     public void LoadingScreenLoadsTheNextScene()
@@ -182,7 +182,7 @@ public class MenuTests
         Assert.Equal(100f, prefab.GetComponent<RectTransform>().sizeDelta.x);
     }
 
-    // The rules the jobs rest on
+    // The rules that behaviour rests on
 
     private static Fadeable NewFadeable(float alpha)
     {
