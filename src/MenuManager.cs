@@ -88,9 +88,9 @@ public class MenuManager : MonoBehaviour
 
         // We stop the music
         SFXManager.MyInstance.StopMusic();
-        foreach(Button bs in difficultyButtons)
+        foreach(Button button in difficultyButtons)
         {
-            bs.interactable = false;
+            button.interactable = false;
         }
         
         // For eatch pannel that has to glitch
